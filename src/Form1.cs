@@ -33,7 +33,7 @@ namespace windefmonitor
         {
             if ((Srvc_WinDef() == false) && (DisableRealTimeMonitoring() == false))
             {
-                this.notifyIcon1.Text = "Windows Defender: INACTIVE" + Environment.NewLine + "Service: RUNNING";
+                this.notifyIcon1.Text = "Windows Defender: INACTIVE" + Environment.NewLine + "Service: STOPPED";
                 this.notifyIcon1.Icon = Properties.Resources.winDef16_Disabled;
             }
             else if ((Srvc_WinDef() == false) && (DisableRealTimeMonitoring() == true))
@@ -43,7 +43,7 @@ namespace windefmonitor
             }
             else if ((Srvc_WinDef() == true) && (DisableRealTimeMonitoring() == false))
             {
-               this.notifyIcon1.Text = "Windows Defender: DISALED" + Environment.NewLine + "Service: RUNNING";
+               this.notifyIcon1.Text = "Windows Defender: DISABLED" + Environment.NewLine + "Service: RUNNING";
                this.notifyIcon1.Icon = Properties.Resources.winDef16_Disabled;
             }
             else

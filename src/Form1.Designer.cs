@@ -38,7 +38,7 @@ namespace windefmonitor
 			ComponentResourceManager resources = new ComponentResourceManager(typeof(Form1));
 			this.contextMenuStrip1.SuspendLayout();
 			base.SuspendLayout();
-			this.timer1.Enabled = true;
+			this.timer1.Enabled = false;
 			this.timer1.Tick += new EventHandler(this.timer1_Tick);
 			this.notifyIcon1.ContextMenuStrip = this.contextMenuStrip1;
 			this.notifyIcon1.Icon = (Icon) resources.GetObject("$this.Icon");

@@ -56,9 +56,11 @@ namespace windefmonitor
         {
             try
             {
-                RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\\Microsoft\\Windows Defender\\Real-Time Protection");
-                int value = (int)key.GetValue("DisableRealtimeMonitoring");
-                return value == 0;
+                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\\Microsoft\\Windows Defender\\Real-Time Protection"))
+                {
+                    int value = (int)(key?.GetValue("DisableRealtimeMonitoring") ?? 0);
+                    return value == 0;
+                }
             }
             catch
             {
@@ -70,7 +72,19 @@ namespace windefmonitor
             bool isRunning = false;
             ServiceController controller = new ServiceController();
             controller.ServiceName = "WinDefend";
-            ServiceControllerStatus status = controller.Status;
+            ServiceControllerStatus status;
+            try
+            {
+                status = controller.Status;
+            }
+            catch (InvalidOperationException)
+            {
+                return false;
+            }
+            finally
+            {
+                controller.Dispose();
+            }
             switch (status)
             {
                 case ServiceControllerStatus.Running:
@@ -114,9 +128,11 @@ namespace windefmonitor
             int value = 0;
             try
             {
-                RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\\Microsoft\\Windows Defender\\Real-Time Protection");
-                value = (int)key.GetValue("DisableRealtimeMonitoring");
-                realTimeEnabled = value == 0;
+                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\\Microsoft\\Windows Defender\\Real-Time Protection"))
+                {
+                    value = (int)(key?.GetValue("DisableRealtimeMonitoring") ?? 0);
+                    realTimeEnabled = value == 0;
+                }
             }
             catch
             {
@@ -129,9 +145,11 @@ namespace windefmonitor
             int value = 0;
             try
             {
-                RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\\Microsoft\\Windows Defender\\Real-Time Protection");
-                value = (int)key.GetValue("DisableRealtimeMonitoring");
-                realTimeEnabled = value == 0;
+                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\\Microsoft\\Windows Defender\\Real-Time Protection"))
+                {
+                    value = (int)(key?.GetValue("DisableRealtimeMonitoring") ?? 0);
+                    realTimeEnabled = value == 0;
+                }
             }
             catch
             {
@@ -171,6 +189,7 @@ namespace windefmonitor
         {
             Form2 aboutForm = new Form2();
             aboutForm.ShowDialog();
+            aboutForm.Dispose();
         }
 
         private void notifyIcon1_DoubleClick(object sender, EventArgs e)

@@ -1,5 +1,6 @@
 // Stand-in for Windows' service manager, built off Windows only: a service's state is read,
 // on every call, from the file named after the service in the folder that SERVICES_DIR names.
+using System.ComponentModel;
 using System.IO;
 
 namespace System.ServiceProcess
@@ -15,7 +16,7 @@ namespace System.ServiceProcess
         Paused = 7
     }
 
-    public class ServiceController
+    public class ServiceController : Component
     {
         public string ServiceName { get; set; }
 

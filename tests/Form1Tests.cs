@@ -31,7 +31,7 @@ namespace windefmonitor.Tests
         {
             if (program.IsAlive)
             {
-                form.Invoke(new Action(Application.Exit));
+                form.BeginInvoke(new Action(Application.Exit));
             }
             Assert.True(program.Join(10000));
         }
@@ -56,15 +56,16 @@ namespace windefmonitor.Tests
         {
             Start();
             ExpectStatus("ACTIVE", "RUNNING", "winDef16_Enabled");
-            SetState("Running", 1);
-            ExpectStatus("DISABLED", "RUNNING", "winDef16_Disabled");
             SetState("Stopped", 0);
             ExpectStatus("INACTIVE", "STOPPED", "winDef16_Disabled");
             SetState("Stopped", 1);
             ExpectStatus("INACTIVE", "STOPPED", "winDef16_Disabled");
-            SetState("Running", 0);
-            Registry.LocalMachine.CreateSubKey(RealtimeKey).DeleteValue("DisableRealtimeMonitoring");
+            SetState("Running", 1);
             ExpectStatus("DISABLED", "RUNNING", "winDef16_Disabled");
+            Registry.LocalMachine.CreateSubKey(RealtimeKey).DeleteValue("DisableRealtimeMonitoring");
+            ExpectStatus("ACTIVE", "RUNNING", "winDef16_Enabled");
+            File.Delete(Path.Combine(services, "WinDefend"));
+            ExpectStatus("INACTIVE", "STOPPED", "winDef16_Disabled");
         }
 
         [Fact]
@@ -108,6 +109,7 @@ namespace windefmonitor.Tests
         {
             program = new Thread(() => typeof(Form1).Assembly.EntryPoint.Invoke(null, null));
             program.SetApartmentState(ApartmentState.STA);
+            program.IsBackground = true;
             program.Start();
             Assert.True(WaitFor(() => (form = Application.OpenForms.OfType<Form1>().FirstOrDefault()) != null && form.IsHandleCreated));
         }
@@ -148,7 +150,9 @@ namespace windefmonitor.Tests
 
         T OnUi<T>(Func<T> call)
         {
-            return (T)form.Invoke(call);
+            IAsyncResult result = form.BeginInvoke(call);
+            Assert.True(result.AsyncWaitHandle.WaitOne(10000));
+            return (T)form.EndInvoke(result);
         }
 
         static bool WaitFor(Func<bool> condition)

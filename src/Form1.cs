@@ -56,7 +56,7 @@ namespace windefmonitor
         {
             try
             {
-                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\\Microsoft\\Windows Defender\\Real-Time Protection"))
+                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows Defender\Real-Time Protection"))
                 {
                     int value = (int)(key?.GetValue("DisableRealtimeMonitoring") ?? 0);
                     return value == 0;
@@ -128,7 +128,7 @@ namespace windefmonitor
             int value = 0;
             try
             {
-                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\\Microsoft\\Windows Defender\\Real-Time Protection"))
+                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows Defender\Real-Time Protection"))
                 {
                     value = (int)(key?.GetValue("DisableRealtimeMonitoring") ?? 0);
                     realTimeEnabled = value == 0;
@@ -145,7 +145,7 @@ namespace windefmonitor
             int value = 0;
             try
             {
-                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\\Microsoft\\Windows Defender\\Real-Time Protection"))
+                using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\Windows Defender\Real-Time Protection"))
                 {
                     value = (int)(key?.GetValue("DisableRealtimeMonitoring") ?? 0);
                     realTimeEnabled = value == 0;

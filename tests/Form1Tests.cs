@@ -15,7 +15,7 @@ namespace windefmonitor.Tests
     // Each test starts the program as Program.Main does, on a thread of its own, and works its Form1.
     public class Form1Tests : IDisposable
     {
-        const string RealtimeKey = @"SOFTWARE\\Microsoft\\Windows Defender\\Real-Time Protection";
+        const string RealtimeKey = @"SOFTWARE\Microsoft\Windows Defender\Real-Time Protection";
         readonly string services = Path.Combine(Path.GetTempPath(), "windefmonitor-services");
         Thread program;
         Form1 form;

@@ -31,17 +31,17 @@ namespace windefmonitor
         }
         private void Status()
         {
-            if ((Srvc_WinDef() == false) && (DisableRealTimeMonitoring() == false))
+            if ((Srvc_WinDef() == false) && (IsRealTimeMonitoringEnabled() == false))
             {
                 this.notifyIcon1.Text = "Windows Defender: INACTIVE" + Environment.NewLine + "Service: STOPPED";
                 this.notifyIcon1.Icon = Properties.Resources.winDef16_Disabled;
             }
-            else if ((Srvc_WinDef() == false) && (DisableRealTimeMonitoring() == true))
+            else if ((Srvc_WinDef() == false) && (IsRealTimeMonitoringEnabled() == true))
             {
                 this.notifyIcon1.Text = "Windows Defender: INACTIVE" + Environment.NewLine + "Service: STOPPED";
                 this.notifyIcon1.Icon = Properties.Resources.winDef16_Disabled;
             }
-            else if ((Srvc_WinDef() == true) && (DisableRealTimeMonitoring() == false))
+            else if ((Srvc_WinDef() == true) && (IsRealTimeMonitoringEnabled() == false))
             {
                this.notifyIcon1.Text = "Windows Defender: DISABLED" + Environment.NewLine + "Service: RUNNING";
                this.notifyIcon1.Icon = Properties.Resources.winDef16_Disabled;
@@ -52,7 +52,7 @@ namespace windefmonitor
                 this.notifyIcon1.Icon = Properties.Resources.winDef16_Enabled;
             }
         }
-        private bool DisableRealTimeMonitoring()
+        private bool IsRealTimeMonitoringEnabled()
         {
             try
             {
